@@ -81,12 +81,8 @@ public class AudioManager : MonoBehaviour
                 return;
             }
         }
-        // A new source is added only when the list is empty; if every source is busy, the last one
-        // is reassigned and its current clip is cut off.
-        if (AudioSrc.Count == 0)
-        {
-            AudioSrc.Add(Instance.gameObject.AddComponent<AudioSource>());
-        }
+        // Every source is busy (or there is none yet), so a new one is added and plays the clip.
+        AudioSrc.Add(Instance.gameObject.AddComponent<AudioSource>());
         AudioSrc[AudioSrc.Count - 1].playOnAwake = false;
         AudioSrc[AudioSrc.Count - 1].clip = Instance.AudioCp[id];
         AudioSrc[AudioSrc.Count - 1].volume = VolumeCtrl(id);
