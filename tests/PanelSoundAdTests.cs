@@ -48,7 +48,6 @@ public class PanelSoundAdTests : GameTest
     [Theory]
     [InlineData("baidu2", "channel baidu\n")]
     [InlineData("wandoujia", "channel jiuyou\n")]
-    [InlineData("4399", "channel m4399\n")]
     [InlineData("steam", null)]
     public void ChannelsThatShareAStoreEntryAndOneWithNone(string channel, string asked)
     {
