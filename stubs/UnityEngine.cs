@@ -37,9 +37,8 @@ namespace UnityEngine
             copy.transform.localPosition = original.transform.position;
             foreach (var pair in map)
             {
-                var type = pair.Key.GetType();
                 if (pair.Key is Transform || pair.Key is GameObject) continue;
-                for (var t = type; t != typeof(Component); t = t.BaseType)
+                for (var t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                 {
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
@@ -200,7 +199,7 @@ namespace UnityEngine
         static string FilePath => Environment.GetEnvironmentVariable("PLAYER_PREFS_FILE") ?? "playerprefs.txt";
 
         static Dictionary<string, int> Load() => File.Exists(FilePath)
-            ? File.ReadAllLines(FilePath).Select(l => l.Split('=')).Where(p => p.Length == 2).ToDictionary(p => p[0], p => int.Parse(p[1]))
+            ? File.ReadAllLines(FilePath).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
             : new Dictionary<string, int>();
 
         public static int GetInt(string key, int defaultValue = 0) => Load().TryGetValue(key, out var v) ? v : defaultValue;
