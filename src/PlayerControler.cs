@@ -94,7 +94,7 @@ public class PlayerControler : MonoBehaviour,IPointerClickHandler
                     AudioManager.Instance.PlaySwichMusic(1); //张嘴吐蛋的音效
                    // Tweens a throwaway value for 1 second only to keep the mouth open for that
                    // long.
-                   ChickMoveAnimaMouthOpen= DOTween.To(()=>number,(x)=>number=x,(100),1).OnUpdate(()=>{
+                   ChickMoveAnimaMouthOpen= DOTween.To(()=>number,(x)=>number=x,100,1).OnUpdate(()=>{
                         PlayerMouthTransform.GetComponent<Image>().sprite=PlayerMouthSprite[1];
                     }).OnComplete(()=>{
                         PlayerMouthTransform.GetComponent<Image>().sprite=PlayerMouthSprite[0];
@@ -140,7 +140,7 @@ public class PlayerControler : MonoBehaviour,IPointerClickHandler
 
     void ChickMouthAni(){
         ChickMoveAnimaMouthOpen.Kill();
-        ChickMoveAnimaMouthOpen= DOTween.To(()=>number,(x)=>number=x,(100),1).OnUpdate(()=>{
+        ChickMoveAnimaMouthOpen= DOTween.To(()=>number,(x)=>number=x,100,1).OnUpdate(()=>{
                         PlayerMouthTransform.GetComponent<Image>().sprite=PlayerMouthSprite[1];
                     }).OnComplete(()=>{
                         PlayerMouthTransform.GetComponent<Image>().sprite=PlayerMouthSprite[0];
